@@ -236,7 +236,7 @@ namespace Calranex.UnityConnection.DistributionListSyncCsv {
         }
 
         private void ButtonExit_Click(object sender, EventArgs e) {
-            GlobalItems.FinalExit();
+            GlobalItems.FinalExit(true);
         }
 
         /// <summary>
@@ -259,7 +259,7 @@ namespace Calranex.UnityConnection.DistributionListSyncCsv {
 
         private void ExitToolStripMenuItem_Click(object sender, EventArgs e) {
             // canceled - exit the application
-            GlobalItems.FinalExit();
+            GlobalItems.FinalExit(true);
         }
 
         /// <summary>
@@ -948,7 +948,7 @@ namespace Calranex.UnityConnection.DistributionListSyncCsv {
             foreach (var oListEntry in pListDetails) {
                 if (_cancel) break;
                 // write out each list
-                oStreamWriter.WriteLine("{0},{1},{2}", oListEntry.Alias, oListEntry.DisplayName, oListEntry.Extension);
+                oStreamWriter.WriteLine("{0},{1},{2}", oListEntry.Alias, oListEntry.DisplayName.WrapWithQuotesIfContainsComman(), oListEntry.Extension);
             }
             // The whole details file counts as a single progress step.
             UpdateProgress("");
