@@ -236,7 +236,7 @@ namespace Calranex.UnityConnection.DistributionListSyncCsv
 						// if it's a user and it's not a user template
 						if (!member.IsUserTemplate)
 						{
-							pMembers.Add(new ListMemberDetails() { Alias = member.Alias, ObjectId = member.MemberGlobalUserObjectId });
+							pMembers.Add(new ListMemberDetails(ListMemberType.User, member.Alias, member.MemberGlobalUserObjectId));
 						}
 					}
 				}
