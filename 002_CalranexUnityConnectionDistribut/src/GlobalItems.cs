@@ -125,7 +125,7 @@ namespace Calranex.UnityConnection.DistributionListSyncCsv
 			}
 			else
 			{
-				pData = pCommandLine.Substring(start + pChunkName.Length + 1, end - start - pChunkName.Length - 1);
+				pData = pCommandLine.Substring(start + pChunkName.Length + 2, end - start - pChunkName.Length - 2);
 			}
 			return true;
 		}
