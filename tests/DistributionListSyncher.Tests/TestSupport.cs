@@ -1,0 +1,132 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Mono.Data.Sqlite;
+using Xunit;
+
+// Tests share settings.sqlite, the log and the stand-in folder setting, so they run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Calranex.UnityConnection.DistributionListSyncCsv.Tests
+{
+	/// <summary>
+	/// A fresh stand-in Connection server built from stubs/ConnectionServer.sql in its own folder.
+	/// </summary>
+	internal sealed class TestServer
+	{
+		internal const string User = "admin";
+		internal const string Password = "Passw0rd!";
+
+		internal readonly string Folder = Path.Combine(Path.GetTempPath(), "dls" + Guid.NewGuid().ToString("N"));
+		internal readonly string Name = "cuc" + Guid.NewGuid().ToString("N").Substring(0, 8);
+
+		internal TestServer()
+		{
+			Directory.CreateDirectory(Folder);
+			Environment.SetEnvironmentVariable("CXN_STANDIN_SERVERS", Folder);
+			Execute(File.ReadAllText(Path.Combine(Bin, "ConnectionServer.sql")));
+		}
+
+		internal static string Bin => AppDomain.CurrentDomain.BaseDirectory;
+
+		private SqliteConnection Open()
+		{
+			var connection = new SqliteConnection("Data Source=" + Path.Combine(Folder, Name + ".sqlite"));
+			connection.Open();
+			return connection;
+		}
+
+		internal void Execute(string pSql)
+		{
+			using (var connection = Open())
+			using (var command = new SqliteCommand(pSql, connection))
+			{
+				command.ExecuteNonQuery();
+			}
+		}
+
+		/// <summary>
+		/// Member aliases of a list, sorted.
+		/// </summary>
+		internal List<string> Members(string pListAlias)
+		{
+			return Column("SELECT m.Alias FROM vw_distributionlistmember m JOIN vw_distributionlist l ON l.ObjectId = m.DistributionListObjectId " +
+				"WHERE l.Alias = ? ORDER BY m.Alias", pListAlias);
+		}
+
+		internal List<string> Column(string pSql, params object[] pValues)
+		{
+			var values = new List<string>();
+			using (var connection = Open())
+			using (var command = new SqliteCommand(pSql, connection))
+			{
+				foreach (var value in pValues)
+				{
+					command.Parameters.Add(new SqliteParameter { Value = value });
+				}
+				using (var reader = command.ExecuteReader())
+				{
+					while (reader.Read())
+					{
+						values.Add(Convert.ToString(reader[0]));
+					}
+				}
+			}
+			return values;
+		}
+
+		internal string WriteFile(string pName, string pText)
+		{
+			var path = Path.Combine(Folder, pName);
+			File.WriteAllText(path, pText);
+			return path;
+		}
+
+		/// <summary>
+		/// Saves the login as an interactive login would, then starts the program's silent run on
+		/// this server and waits for it to exit.
+		/// </summary>
+		internal void RunSilent(string pMode, string pListCsv, string pMemberCsv, bool pOdbc)
+		{
+			SettingsSqliteDatabaseFunctions.AddServerLoginInfo(Name, User, pOdbc ? 20532 : 0, Password, false, "", "", false);
+			SettingsSqliteDatabaseFunctions.CloseDatabase();
+			var start = new ProcessStartInfo("mono")
+			{
+				Arguments = string.Format("\"{0}\" /silent=[{1}] /mode=[{2}] /listdetailscsvfile=[{3}] /memberdetailscsvfile=[{4}]{5}",
+					Path.Combine(Bin, "DistributionListSyncher.exe"), Name, pMode, pListCsv, pMemberCsv, pOdbc ? " /odbc" : ""),
+				UseShellExecute = false
+			};
+			start.EnvironmentVariables["CXN_STANDIN_SERVERS"] = Folder;
+			using (var process = Process.Start(start))
+			{
+				Assert.True(process.WaitForExit(60000), "silent run did not exit");
+			}
+		}
+
+		internal static string NewestLog()
+		{
+			return new DirectoryInfo(Path.Combine(Bin, "Logs")).GetFiles().OrderBy(f => f.LastWriteTimeUtc).Last().FullName;
+		}
+	}
+
+	internal static class Private
+	{
+		internal static object Call(object pTarget, string pMethod, params object[] pArgs)
+		{
+			return pTarget.GetType().GetMethod(pMethod, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(pTarget, pArgs);
+		}
+
+		internal static T Field<T>(object pTarget, string pField)
+		{
+			return (T)pTarget.GetType().GetField(pField, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(pTarget);
+		}
+
+		internal static void SetField(object pTarget, string pField, object pValue)
+		{
+			pTarget.GetType().GetField(pField, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(pTarget, pValue);
+		}
+	}
+}
