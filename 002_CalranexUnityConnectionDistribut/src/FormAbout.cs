@@ -22,8 +22,8 @@ namespace Calranex.UnityConnection.DistributionListSyncCsv
 			Controls.Add(buttonOk);
 			AcceptButton = buttonOk;
 			CancelButton = buttonOk;
-			ClientSize = new Size(324, 130);
 			FormBorderStyle = FormBorderStyle.FixedDialog;
+			ClientSize = new Size(324, 130);
 			MaximizeBox = false;
 			MinimizeBox = false;
 			StartPosition = FormStartPosition.CenterParent;

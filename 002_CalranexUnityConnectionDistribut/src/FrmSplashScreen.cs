@@ -14,14 +14,14 @@ namespace Calranex.UnityConnection.DistributionListSyncCsv
 
 		public FrmSplashScreen()
 		{
-			_labelSplash = new Label { Location = new Point(12, 12), Size = new Size(260, 40), TextAlign = ContentAlignment.MiddleCenter };
-			_buttonCancel = new Button { Location = new Point(97, 60), Size = new Size(90, 28), Text = "&Cancel", DialogResult = DialogResult.Cancel };
+			_labelSplash = new Label { Location = new Point(12, 8), Size = new Size(260, 32), TextAlign = ContentAlignment.MiddleCenter };
+			_buttonCancel = new Button { Location = new Point(97, 44), Size = new Size(90, 28), Text = "&Cancel", DialogResult = DialogResult.Cancel };
 			Controls.Add(_labelSplash);
 			Controls.Add(_buttonCancel);
 			CancelButton = _buttonCancel;
-			ClientSize = new Size(284, 100);
 			ControlBox = false;
 			FormBorderStyle = FormBorderStyle.FixedDialog;
+			ClientSize = new Size(284, 100);
 			ShowInTaskbar = false;
 			StartPosition = FormStartPosition.CenterParent;
 			Text = "Distribution List Syncher";
