@@ -154,7 +154,6 @@ namespace Calranex.UnityConnection.DistributionListSyncCsv
 			// 
 			// buttonCancel
 			// 
-			this.buttonCancel.DialogResult = global::System.Windows.Forms.DialogResult.Cancel;
 			this.buttonCancel.Image = global::Calranex.UnityConnection.DistributionListSyncCsv.Properties.Resources.x_24;
 			this.buttonCancel.ImageAlign = global::System.Drawing.ContentAlignment.MiddleRight;
 			this.buttonCancel.Location = new global::System.Drawing.Point(255, 158);
@@ -201,6 +200,8 @@ namespace Calranex.UnityConnection.DistributionListSyncCsv
 			this.AutoScaleDimensions = new global::System.Drawing.SizeF(6F, 13F);
 			this.AutoScaleMode = global::System.Windows.Forms.AutoScaleMode.Font;
 			this.CancelButton = this.buttonCancel;
+			// Setting CancelButton gives the button DialogResult Cancel, which would close the dialog before Cancel_Click asks.
+			this.buttonCancel.DialogResult = global::System.Windows.Forms.DialogResult.None;
 			this.ClientSize = new global::System.Drawing.Size(368, 197);
 			this.Controls.Add(this.txtServerName);
 			this.Controls.Add(this.buttonHelp);
