@@ -149,9 +149,9 @@ namespace Calranex.UnityConnection.DistributionListSyncCsv
 						continue;
 					}
 
-					// Display name and extension are lowercased as well as the alias, so values
-					// written back to the server are lowercase.
-					var displayName = csvReader[_displayNAmeColumn].Trim().ToLower();
+					// The extension is lowercased like the alias; the display name keeps the case
+					// it has in the file.
+					var displayName = csvReader[_displayNAmeColumn].Trim();
 
 					if (string.IsNullOrEmpty(displayName))
 					{

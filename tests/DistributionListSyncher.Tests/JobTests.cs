@@ -43,7 +43,7 @@ namespace Calranex.UnityConnection.DistributionListSyncCsv.Tests
 			var server = new TestServer();
 			RunSilent(server, "addonly", true);
 
-			Assert.Equal(new[] { "support, tier 1|5300|1" }, server.Column(
+			Assert.Equal(new[] { "Support, Tier 1|5300|1" }, server.Column(
 				"SELECT l.DisplayName || '|' || l.DtmfAccessId || '|' || o.IsPrimary FROM vw_distributionlist l JOIN vw_location o ON o.ObjectId = l.LocationObjectId WHERE l.Alias = 'support'"));
 			Assert.Equal(new[] { "akhan", "jsmith", "mjones", "supplierdesk", "support", "voicemailusertemplate" }, server.Members("sales"));
 			Assert.Equal(new[] { "mjones" }, server.Members("support"));
@@ -103,7 +103,7 @@ namespace Calranex.UnityConnection.DistributionListSyncCsv.Tests
 
 			Dictionary<string, ListData> lists;
 			new CsvListProcessingFunctions(listPath).GetAllListDetailsFromFile(out lists);
-			Assert.Equal("human resources, payroll", lists["hr"].DisplayName);
+			Assert.Equal("Human Resources, Payroll", lists["hr"].DisplayName);
 			Assert.Equal("5400", lists["hr"].Extension);
 			Assert.Equal(!pLocalOnly, lists.ContainsKey("branchstaff"));
 			Dictionary<string, List<string>> members;

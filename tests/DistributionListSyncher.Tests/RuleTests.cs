@@ -28,7 +28,7 @@ namespace Calranex.UnityConnection.DistributionListSyncCsv.Tests
 			Assert.True(new CsvListProcessingFunctions(path).GetAllListDetailsFromFile(out lists));
 
 			Assert.Equal(new[] { "sales", "support" }, lists.Keys);
-			Assert.Equal("sales, team", lists["sales"].DisplayName);
+			Assert.Equal("Sales, Team", lists["sales"].DisplayName);
 			Assert.Equal("5100", lists["sales"].Extension);
 			Assert.Equal("", lists["support"].Extension);
 		}
