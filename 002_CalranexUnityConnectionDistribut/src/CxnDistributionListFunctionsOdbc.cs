@@ -169,9 +169,7 @@ namespace Calranex.UnityConnection.DistributionListSyncCsv
 			{
 				queryText =
 					"SELECT Alias, DTMFAccessID, DisplayName FROM vw_DistributionList WHERE LocationObjectId=?";
-				// Local-only filtering uses the global server's primary location rather than the
-				// server this instance was built with.
-				queryParams = new object[] { GlobalItems.CurrentConnectionServerOdbc.PrimaryLocationObjectId };
+				queryParams = new object[] { _server.PrimaryLocationObjectId };
 			}
 			else
 			{

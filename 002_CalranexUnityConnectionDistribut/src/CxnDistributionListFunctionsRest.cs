@@ -144,9 +144,7 @@ namespace Calranex.UnityConnection.DistributionListSyncCsv
 				WebCallResult wcr;
 				if (pLocalOnly)
 				{
-					// The location filter reads the primary location from
-					// GlobalItems.CurrentConnectionServerRest, not from _server.
-					wcr = DistributionList.GetDistributionLists(_server, out returnedlist, curPage, 50, "query=(locationobjectid is " + GlobalItems.CurrentConnectionServerRest.PrimaryLocationObjectId + ")");
+					wcr = DistributionList.GetDistributionLists(_server, out returnedlist, curPage, 50, "query=(locationobjectid is " + _server.PrimaryLocationObjectId + ")");
 				}
 				else
 				{

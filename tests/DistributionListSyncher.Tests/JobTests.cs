@@ -76,6 +76,7 @@ namespace Calranex.UnityConnection.DistributionListSyncCsv.Tests
 		[Theory]
 		[InlineData(false, true)]
 		[InlineData(true, false)]
+		[InlineData(true, true)]
 		public void ExportWritesBothFilesThatReadBackAsImportInput(bool pOdbc, bool pLocalOnly)
 		{
 			var server = new TestServer();
@@ -83,9 +84,11 @@ namespace Calranex.UnityConnection.DistributionListSyncCsv.Tests
 			ICxnDistributionListFunctions functions;
 			if (pOdbc)
 			{
+				var connection = new ConnectionServer();
+				Assert.True(connection.LoginDatabaseBlocking(TestServer.User, TestServer.Password, server.Name));
+				functions = new CxnDistributionListFunctionsOdbc(connection);
+				// the current server is another one, not yet signed in
 				GlobalItems.CurrentConnectionServerOdbc = new ConnectionServer();
-				Assert.True(GlobalItems.CurrentConnectionServerOdbc.LoginDatabaseBlocking(TestServer.User, TestServer.Password, server.Name));
-				functions = new CxnDistributionListFunctionsOdbc(GlobalItems.CurrentConnectionServerOdbc);
 			}
 			else
 			{
