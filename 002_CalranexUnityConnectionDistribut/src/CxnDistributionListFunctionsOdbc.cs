@@ -185,20 +185,24 @@ namespace Calranex.UnityConnection.DistributionListSyncCsv
 				return false;
 			}
 
-			while (reader.Read())
+			try
 			{
-				var listData = new ListData()
+				while (reader.Read())
 				{
-					Alias		= reader["alias"].ToString(),
-					DisplayName	= reader["DisplayName"].ToString(),
-					Extension	= reader["DTMFAccessId"].ToString()
-				};
+					var listData = new ListData()
+					{
+						Alias		= reader["alias"].ToString(),
+						DisplayName	= reader["DisplayName"].ToString(),
+						Extension	= reader["DTMFAccessId"].ToString()
+					};
 
-				pListDetails.Add(listData);
+					pListDetails.Add(listData);
+				}
 			}
-
-			// The reader is not disposed if Read throws.
-			reader.Dispose();
+			finally
+			{
+				reader.Dispose();
+			}
 			return true;
 		}
 

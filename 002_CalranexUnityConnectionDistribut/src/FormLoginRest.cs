@@ -193,6 +193,7 @@ namespace Calranex.UnityConnection.DistributionListSyncCsv
             //connect to the database, if this fails then exit the program
             if (SettingsSqliteDatabaseFunctions.OpenDatabase()) {
                 SettingsSqliteDatabaseFunctions.FillInDropDownServerList(comboServerName, false);
+                Logger.Log("sqlite database open", true, true, false, false, false, false, false);
             } else {
                 Logger.Log("Failed to open settings.sqlite file - check the installation", true, true, false, false, true, false, false);
                 // The application exits only when popups are suppressed. Otherwise the form stays
@@ -201,7 +202,6 @@ namespace Calranex.UnityConnection.DistributionListSyncCsv
                     GlobalItems.FinalExit(false);
                 }
             }
-            Logger.Log("sqlite database open", true, true, false, false, false, false, false);
             // Silent mode signs in with the saved login for the server named on the command line,
             // and never shows the form.
             if (GlobalItems.CliArguments.Contains("/silent=[")) {
