@@ -147,6 +147,7 @@ namespace Calranex.UnityConnection.DistributionListSyncCsv {
                 using (var oNewFormLogin = new FormLoginRest()) {
                     if (oNewFormLogin.ShowDialog(this) == DialogResult.Cancel) {
                         Application.Exit();
+                        return;
                     }
                     Logger.Log("Running in REST tranport mode");
                     toolStripStatusConnectionVersion.Text = GlobalItems.CurrentConnectionServerRest.Version.ToString();
@@ -159,6 +160,7 @@ namespace Calranex.UnityConnection.DistributionListSyncCsv {
                 using (var oNewFormLogin = new FormLoginOdbc()) {
                     if (oNewFormLogin.ShowDialog(this) == DialogResult.Cancel) {
                         Application.Exit();
+                        return;
                     }
                     Logger.Log("Running in ODBC tranport mode");
                     toolStripStatusConnectionVersion.Text = GlobalItems.CurrentConnectionServerOdbc.UnityVersionString;
