@@ -470,12 +470,17 @@ namespace Calranex.UnityConnection.DistributionListSyncCsv {
                 _frmSplash.SplashLabelText = "Processing...";
                 _frmSplash.CancelButtonVisible = true;
                 // start working the job on a background thread to keep the UI responsive
-                Task.Factory.StartNew(() => {
-                    // process the file
-                    ProcessCsvFile(_csvMemberFunctions, _csvListFunctions);
-                    // Runs on the worker thread. Closing the splash lets ShowDialog below return
-                    // with OK.
-                    CloseSplash();
+                var worker = Task.Factory.StartNew(() => {
+                    try {
+                        // process the file
+                        ProcessCsvFile(_csvMemberFunctions, _csvListFunctions);
+                    } catch (Exception ex) {
+                        Logger.Log("(error) processing the CSV files failed:" + ex, true);
+                    } finally {
+                        // Runs on the worker thread, also after a failure. Closing the splash lets
+                        // ShowDialog below return with OK.
+                        CloseSplash();
+                    }
                 });
                 // pop up the splash window and wait for the user to cancel
                 if (_frmSplash.ShowDialog(this) == DialogResult.Cancel) {
@@ -486,6 +491,10 @@ namespace Calranex.UnityConnection.DistributionListSyncCsv {
                         _frmSplash.SplashLabelText = "Canceling...";
                         _frmSplash.CancelButtonVisible = false;
                         _frmSplash.Show(this);
+                        // the worker stops before logging stops and the counts are reported
+                        while (!worker.Wait(50)) {
+                            Application.DoEvents();
+                        }
                     }
                 }
             }
@@ -819,18 +828,24 @@ namespace Calranex.UnityConnection.DistributionListSyncCsv {
                 _frmSplash.SplashLabelText = "Processing...";
                 _frmSplash.CancelButtonVisible = true;
                 // start working the job on a background thread to keep the UI responsive
-                Task.Factory.StartNew(() => {
-                    // process the file
-                    ExportData(strPathToDetailsOutput,strPathToMemberDetailOutput);
-                    CloseSplash();
+                var worker = Task.Factory.StartNew(() => {
+                    try {
+                        // process the file
+                        ExportData(strPathToDetailsOutput,strPathToMemberDetailOutput);
+                    } catch (Exception ex) {
+                        Logger.Log("(error) exporting the list data failed:" + ex, true);
+                    } finally {
+                        CloseSplash();
+                    }
                 });
                 // pop up the splash window and wait for the user to cancel
                 if (_frmSplash.ShowDialog(this) == DialogResult.Cancel) {
                     // notify the running process that we want to stop processing
                     _cancel = true;
-                    // Pauses 100 ms after a cancel before the splash is disposed and the result is
-                    // reported. The worker task is not awaited.
-                    Thread.Sleep(100);
+                    // The worker stops before the splash is disposed and the result is reported.
+                    while (!worker.Wait(100)) {
+                        Application.DoEvents();
+                    }
                 }
             }
             if (_cancel) {
@@ -882,7 +897,6 @@ namespace Calranex.UnityConnection.DistributionListSyncCsv {
             UpdateProgress("Writing membership data to CSV");
             // write the member details out
             WriteListMemberDetailsToExportFile(lstListDetails, pListMembersOutputPath);
-            _cancel = false;
         }
 
         /// <summary>
@@ -900,37 +914,41 @@ namespace Calranex.UnityConnection.DistributionListSyncCsv {
                 Logger.Log("(error) creating list member details output file:" + ex,true);
                 return;
             }
-            // write out the header
-            oStreamWriter.WriteLine("{0},{1}", "DLAlias", "MemberAlias");
-            // look up the membership details for the lists
-            foreach (var oListEntry in pListDetails) {
-                UpdateProgress("");
-                bool lstIsOnLocalServer;
-                string strDlObjectId = _cxnDistributionListFunctions.FindDistributionListByAlias(oListEntry.Alias, out lstIsOnLocalServer);
-                if (string.IsNullOrEmpty(strDlObjectId)) {
-                    // this should not happen - we just were given the alias list
-                    Logger.Log("(warning) could not find list member by alias:" + oListEntry, true);
-                    continue;
-                }
-                List<ListMemberDetails> oListMembers;
-                _cxnDistributionListFunctions.GetListOfMembersInDistributionList(strDlObjectId, out oListMembers);
-                // An empty list gets one placeholder row, so every exported list appears in the
-                // member file.
-                if (oListMembers.Count == 0) {
-                    // empty list - write out a blank line - we want to document the list even if it has no members
-                    oStreamWriter.WriteLine("{0},{1}", oListEntry.Alias, "[empty list]");
-                    continue;
-                }
-                foreach (var oListMember in oListMembers) {
+            try {
+                // write out the header
+                oStreamWriter.WriteLine("{0},{1}", "DLAlias", "MemberAlias");
+                // look up the membership details for the lists
+                foreach (var oListEntry in pListDetails) {
+                    UpdateProgress("");
+                    bool lstIsOnLocalServer;
+                    string strDlObjectId = _cxnDistributionListFunctions.FindDistributionListByAlias(oListEntry.Alias, out lstIsOnLocalServer);
+                    if (string.IsNullOrEmpty(strDlObjectId)) {
+                        // this should not happen - we just were given the alias list
+                        Logger.Log("(warning) could not find list member by alias:" + oListEntry, true);
+                        continue;
+                    }
+                    List<ListMemberDetails> oListMembers;
+                    _cxnDistributionListFunctions.GetListOfMembersInDistributionList(strDlObjectId, out oListMembers);
+                    // An empty list gets one placeholder row, so every exported list appears in the
+                    // member file.
+                    if (oListMembers.Count == 0) {
+                        // empty list - write out a blank line - we want to document the list even if it has no members
+                        oStreamWriter.WriteLine("{0},{1}", oListEntry.Alias, "[empty list]");
+                        continue;
+                    }
+                    foreach (var oListMember in oListMembers) {
+                        if (_cancel) break;
+                        // output the membership
+                        oStreamWriter.WriteLine("{0},{1}", oListEntry.Alias, oListMember.Alias);
+                    }
+                    // Stops the outer loop as well once a cancel is seen mid-list.
                     if (_cancel) break;
-                    // output the membership
-                    oStreamWriter.WriteLine("{0},{1}", oListEntry.Alias, oListMember.Alias);
                 }
-                // Stops the outer loop as well once a cancel is seen mid-list.
-                if (_cancel) break;
+            } finally {
+                // the file is closed also when a lookup or write fails
+                oStreamWriter.Close();
+                oStreamWriter.Dispose();
             }
-            oStreamWriter.Close();
-            oStreamWriter.Dispose();
         }
 
         private void WriteListDetailsToExportFile(List<ListData> pListDetails, string pFileName) {
@@ -944,17 +962,20 @@ namespace Calranex.UnityConnection.DistributionListSyncCsv {
                 Logger.Log("(error) creating list details output file:" + ex,true);
                 return;
             }
-            // write out the header
-            oStreamWriter.WriteLine("{0},{1},{2}", "Alias", "DisplayName", "Extension");
-            // write the details out
-            foreach (var oListEntry in pListDetails) {
-                if (_cancel) break;
-                // write out each list
-                oStreamWriter.WriteLine("{0},{1},{2}", oListEntry.Alias, oListEntry.DisplayName.WrapWithQuotesIfContainsComman(), oListEntry.Extension);
+            try {
+                // write out the header
+                oStreamWriter.WriteLine("{0},{1},{2}", "Alias", "DisplayName", "Extension");
+                // write the details out
+                foreach (var oListEntry in pListDetails) {
+                    if (_cancel) break;
+                    // write out each list
+                    oStreamWriter.WriteLine("{0},{1},{2}", oListEntry.Alias, oListEntry.DisplayName.WrapWithQuotesIfContainsComman(), oListEntry.Extension);
+                }
+                // The whole details file counts as a single progress step.
+                UpdateProgress("");
+            } finally {
+                oStreamWriter.Close();
             }
-            // The whole details file counts as a single progress step.
-            UpdateProgress("");
-            oStreamWriter.Close();
          }
 
         #endregion

@@ -4,6 +4,8 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
 using Mono.Data.Sqlite;
 using Xunit;
 
@@ -110,6 +112,75 @@ namespace Calranex.UnityConnection.DistributionListSyncCsv.Tests
 		{
 			return new DirectoryInfo(Path.Combine(Bin, "Logs")).GetFiles().OrderBy(f => f.LastWriteTimeUtc).Last().FullName;
 		}
+	}
+
+	/// <summary>
+	/// Stands for the user at the program's modal windows: every 100 ms each open modal window is
+	/// closed with the result that pAnswer gives for it, or left open when that is null.
+	/// </summary>
+	internal sealed class User : IDisposable
+	{
+		private readonly System.Windows.Forms.Timer _timer = new System.Windows.Forms.Timer { Interval = 100 };
+
+		internal User(Func<Form, DialogResult?> pAnswer)
+		{
+			_timer.Tick += (s, e) =>
+			{
+				foreach (var form in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToArray())
+				{
+					var answer = pAnswer(form);
+					if (answer.HasValue)
+					{
+						form.DialogResult = answer.Value;
+					}
+				}
+			};
+			_timer.Start();
+		}
+
+		public void Dispose()
+		{
+			_timer.Dispose();
+		}
+	}
+
+	/// <summary>
+	/// A directory whose list lookup takes a second and then finds nothing, or fails.
+	/// </summary>
+	internal sealed class SlowDirectory : ICxnDistributionListFunctions
+	{
+		internal bool Finished;
+		private readonly bool _fail;
+
+		internal SlowDirectory(bool pFail)
+		{
+			_fail = pFail;
+		}
+
+		public string FindDistributionListByAlias(string pAlias, out bool pIsLocal)
+		{
+			Thread.Sleep(1000);
+			Finished = true;
+			if (_fail)
+			{
+				throw new InvalidOperationException("directory unreachable");
+			}
+			pIsLocal = false;
+			return "";
+		}
+
+		public bool IsListHomedLocally(string pId) { throw new NotSupportedException(); }
+		public bool AddNewDistributionList(string pDisplayName, string pAlias, string pExtension, out string pId) { throw new NotSupportedException(); }
+		public bool GetAllListDetails(out List<ListData> pListDetails, bool pLocalOnly) { throw new NotSupportedException(); }
+		public string FindUserByAlias(string pAlias) { throw new NotSupportedException(); }
+		public string FindContactByAlias(string pAlias) { throw new NotSupportedException(); }
+		public bool GetListOfMembersInDistributionList(string pId, out List<ListMemberDetails> pMembers) { throw new NotSupportedException(); }
+		public bool AddUserToDistributionList(string pId, string pListId) { throw new NotSupportedException(); }
+		public bool AddContactToDistributionList(string pId, string pListId) { throw new NotSupportedException(); }
+		public bool AddListToDistributionList(string pId, string pListId) { throw new NotSupportedException(); }
+		public bool RemoveUserFromDistributionList(string pId, string pListId) { throw new NotSupportedException(); }
+		public bool RemoveContactFromDistributionList(string pId, string pListId) { throw new NotSupportedException(); }
+		public bool RemoveSubListFromDistributionList(string pId, string pListId) { throw new NotSupportedException(); }
 	}
 
 	internal static class Private
