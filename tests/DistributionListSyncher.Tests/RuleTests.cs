@@ -142,5 +142,33 @@ namespace Calranex.UnityConnection.DistributionListSyncCsv.Tests
 			Assert.Equal(pWorkerFails ? 1 : 0, Logger.ErrorCount);
 			Assert.Contains(pWorkerFails ? "directory unreachable" : "Canceled operation terminated", File.ReadAllText(Logger.MostRecentLogFileName));
 		}
+
+		[Fact]
+		public void OdbcLoginStaysOpenWhenTheUserDoesNotConfirmCancel()
+		{
+			var step = 0;
+			DialogResult result;
+			using (var form = new FormLoginOdbc())
+			using (new User(f =>
+			{
+				if (f != form)
+				{
+					step = 2;
+					return DialogResult.No;
+				}
+				if (step == 0)
+				{
+					step = 1;
+					form.BeginInvoke(new MethodInvoker(form.buttonCancel.PerformClick));
+				}
+				// still open after the No: the user goes on and the test closes it
+				return step == 2 ? DialogResult.OK : (DialogResult?)null;
+			}))
+			{
+				result = form.ShowDialog();
+			}
+			Assert.Equal(2, step);
+			Assert.Equal(DialogResult.OK, result);
+		}
 	}
 }
