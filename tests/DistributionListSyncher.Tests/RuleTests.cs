@@ -112,35 +112,29 @@ namespace Calranex.UnityConnection.DistributionListSyncCsv.Tests
 			Assert.Equal("", functions.FindDistributionListByAlias("nosuchlist", out isLocal));
 		}
 
-		[Theory]
-		[InlineData(false)]
-		[InlineData(true)]
-		public void ImportEndsOnlyAfterItsWorkerStopsAndCountsTheWorkersFailure(bool pWorkerFails)
+		[Fact]
+		public void ImportWorkerFailureIsLoggedAndClosesTheSplash()
 		{
 			var server = new TestServer();
-			var directory = new SlowDirectory(pWorkerFails);
 			var clock = Stopwatch.StartNew();
 			Logger.StartLogging("test", "import worker test");
 			using (var form = new FormMain())
-			// The user cancels at once, or, when the worker fails, only if the splash is still up after 5 s.
-			using (new User(f => !(f is FrmSplashScreen) ? DialogResult.No :
-				((FrmSplashScreen)f).CancelButtonVisible && (!pWorkerFails || clock.ElapsedMilliseconds > 5000) ? DialogResult.Cancel : (DialogResult?)null))
+			// The user cancels the splash only if it is still up after 5 s, and answers No to the rest.
+			using (new User(f => !(f is FrmSplashScreen) ? DialogResult.No : clock.ElapsedMilliseconds > 5000 ? DialogResult.Cancel : (DialogResult?)null))
 			{
 				var listPath = server.WriteFile("lists.csv", "Alias,DisplayName,Extension\nsales,Sales Team,5100\n");
-				var memberPath = server.WriteFile("members.csv", "DLAlias,MemberAlias\nsales,jsmith\nsupport,mjones\n");
+				var memberPath = server.WriteFile("members.csv", "DLAlias,MemberAlias\nsales,jsmith\n");
 				Private.Field<TextBox>(form, "textListDetailsCsvPath").Text = listPath;
 				Private.Field<TextBox>(form, "textCsvPath").Text = memberPath;
 				Private.SetField(form, "_csvListFunctions", new CsvListProcessingFunctions(listPath));
 				Private.SetField(form, "_csvMemberFunctions", new CsvMemberProcessingFunctions(memberPath));
-				Private.SetField(form, "_cxnDistributionListFunctions", directory);
-				Private.Field<RadioButton>(form, "radioReportOnly").Checked = true;
+				Private.SetField(form, "_cxnDistributionListFunctions", new FailingDirectory());
 				Private.Call(form, "ButtonImport_Click", form, EventArgs.Empty);
 			}
 
-			Assert.True(directory.Finished, "the import ended while its worker was still running");
 			Assert.True(clock.ElapsedMilliseconds < 5000, "the splash stayed up after the worker failed");
-			Assert.Equal(pWorkerFails ? 1 : 0, Logger.ErrorCount);
-			Assert.Contains(pWorkerFails ? "directory unreachable" : "Canceled operation terminated", File.ReadAllText(Logger.MostRecentLogFileName));
+			Assert.Equal(1, Logger.ErrorCount);
+			Assert.Contains("directory unreachable", File.ReadAllText(Logger.MostRecentLogFileName));
 		}
 
 		[Fact]

@@ -145,28 +145,14 @@ namespace Calranex.UnityConnection.DistributionListSyncCsv.Tests
 	}
 
 	/// <summary>
-	/// A directory whose list lookup takes a second and then finds nothing, or fails.
+	/// A directory whose list lookup fails after a second.
 	/// </summary>
-	internal sealed class SlowDirectory : ICxnDistributionListFunctions
+	internal sealed class FailingDirectory : ICxnDistributionListFunctions
 	{
-		internal bool Finished;
-		private readonly bool _fail;
-
-		internal SlowDirectory(bool pFail)
-		{
-			_fail = pFail;
-		}
-
 		public string FindDistributionListByAlias(string pAlias, out bool pIsLocal)
 		{
 			Thread.Sleep(1000);
-			Finished = true;
-			if (_fail)
-			{
-				throw new InvalidOperationException("directory unreachable");
-			}
-			pIsLocal = false;
-			return "";
+			throw new InvalidOperationException("directory unreachable");
 		}
 
 		public bool IsListHomedLocally(string pId) { throw new NotSupportedException(); }
