@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Threading;
 using System.Windows.Forms;
 using Calranex.Unity.Connection;
 using Calranex.UnityConnection.RestFunctions;
@@ -163,6 +164,31 @@ namespace Calranex.UnityConnection.DistributionListSyncCsv.Tests
 			}
 			Assert.Equal(2, step);
 			Assert.Equal(DialogResult.OK, result);
+		}
+
+		[Fact]
+		public void CancelledLoginStopsTheMainWindowLoadingWhenExitIsDeclined()
+		{
+			Exception failure = null;
+			ThreadExceptionEventHandler onFailure = (s, e) => failure = e.Exception;
+			GlobalItems.CurrentConnectionServerOdbc = null;
+			GlobalItems.CliArguments = "/odbc ";
+			Application.ThreadException += onFailure;
+			try
+			{
+				using (new User(f => f is FormLoginOdbc ? DialogResult.Cancel : DialogResult.No))
+				using (var form = new FormMain())
+				{
+					// the login is cancelled and the exit declined: loading stops there
+					form.Show();
+				}
+			}
+			finally
+			{
+				Application.ThreadException -= onFailure;
+				GlobalItems.CliArguments = "";
+			}
+			Assert.Null(failure);
 		}
 	}
 }
