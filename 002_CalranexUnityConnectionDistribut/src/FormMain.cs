@@ -6,7 +6,6 @@ namespace Calranex.UnityConnection.DistributionListSyncCsv {
     using System.Diagnostics;
     using System.Windows.Forms;
     using Calranex.Utility;
-    using System.Threading;
     using System.Threading.Tasks;
 
     public partial class FormMain : Form {
@@ -843,7 +842,7 @@ namespace Calranex.UnityConnection.DistributionListSyncCsv {
                     // notify the running process that we want to stop processing
                     _cancel = true;
                     // The worker stops before the splash is disposed and the result is reported.
-                    while (!worker.Wait(100)) {
+                    while (!worker.Wait(50)) {
                         Application.DoEvents();
                     }
                 }
